@@ -527,6 +527,7 @@ public class RealNameController : MonoBehaviour
     public void AddPay(string sku, float price)
     {
         recordList.Add(new PurchaseRecord(sku, price));
+        PlayerPrefs.SetString("RN_PurchaseRecord", JsonMapper.ToJson(recordList));
     }
 
     bool isConfigLoaded = false;
@@ -684,22 +685,13 @@ public class RealNameController : MonoBehaviour
     {
         try
         {
-            JsonData json = new JsonData();
-            json["si"] = Profile.userID;
-            json["bt"] = enterGame ? 1 : 0;
-            DateTime st = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            json["ot"] = (long)((DateTime.UtcNow - st).TotalMilliseconds / 1000d);
-            json["ct"] = Profile.isUserLogin ? 0 : 2;
-            json["di"] = Profile.userID;
-            json["pi"] = Profile.verifyPI;
-
             Debug.LogError("NewPost1");
             System.Net.WebRequest webRequest = System.Net.WebRequest.Create("http://zf3.antiaddiction.example:9185/uploaddata/zf");
             webRequest.ContentType = "text/plain;charset=utf-8";
             webRequest.Method = "POST";
             webRequest.Timeout = 2000;
 
-            byte[] postData = System.Text.Encoding.Default.GetBytes(json.ToJson());
+            byte[] postData = System.Text.Encoding.Default.GetBytes(GetUserData(enterGame));
             webRequest.ContentLength = postData.Length;
 
             Debug.LogError("NewPost2");
@@ -729,6 +721,10 @@ public class PurchaseRecord
     public int payDay;
     public string sku = string.Empty;
     public int price = 1;
+
+    public PurchaseRecord()
+    {
+    }
 
     public PurchaseRecord(string sku,float price)
     {
