@@ -1,4 +1,7 @@
 // The engine's player loop, which Unity runs itself: here the example and the tests drive it.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
     public static class Engine
@@ -6,24 +9,18 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            foreach (GameObject go in GameObject.all.ToArray())
+            foreach (MonoBehaviour b in Behaviours())
             {
-                foreach (MonoBehaviour b in go.components.ToArray())
-                {
-                    b.Frame();
-                }
+                b.Frame();
             }
         }
 
         // The application goes to the background (true) or comes back (false).
         public static void Pause(bool pauseStatus)
         {
-            foreach (GameObject go in GameObject.all.ToArray())
+            foreach (MonoBehaviour b in Behaviours())
             {
-                foreach (MonoBehaviour b in go.components.ToArray())
-                {
-                    b.Call("OnApplicationPause", pauseStatus);
-                }
+                b.Call("OnApplicationPause", pauseStatus);
             }
         }
 
@@ -34,6 +31,12 @@ namespace UnityEngine
             {
                 Object.Destroy(go);
             }
+        }
+
+        // The behaviours living now: those added during the walk wait for the next one.
+        static List<MonoBehaviour> Behaviours()
+        {
+            return GameObject.all.SelectMany(go => go.components).ToList();
         }
     }
 }
