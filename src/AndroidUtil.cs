@@ -1,5 +1,5 @@
 // The Android side: its activity, none off the device.
 public static class AndroidUtil
 {
-    public static object acitivity;
+    public static object activity;
 }

@@ -24,7 +24,7 @@ public class RealNameController : MonoBehaviour
     private bool isNightTimeChecked; 
     private bool isLongTimeChecked;
     private bool isTouristLoginShow;
-    private bool isGreateThan90Show; //当日游戏时间大于90分钟
+    private bool isGreaterThan90Show; //当日游戏时间大于90分钟
 
     private List<PurchaseRecord> recordList = new List<PurchaseRecord>();
     
@@ -129,7 +129,7 @@ public class RealNameController : MonoBehaviour
 
 	void Start ()
 	{
-	    DealVerifing();
+	    DealVerifying();
         PostUserData(true,null);
 	}
 
@@ -247,9 +247,9 @@ public class RealNameController : MonoBehaviour
                 return;
             }
 
-            if (!isGreateThan90Show && oneDayPlayTime >= ChildPlayTime)
+            if (!isGreaterThan90Show && oneDayPlayTime >= ChildPlayTime)
             {
-                isGreateThan90Show = true;
+                isGreaterThan90Show = true;
                 Action<string> setConfirmAdv, setCancelAdv;
                 MessageBox.INSTANCE.SetConfirmAdv(string.Empty, string.Empty, ExitGame, out setConfirmAdv, out setCancelAdv, 1);
                 setConfirmAdv(ChildTimeLess);
@@ -344,7 +344,7 @@ public class RealNameController : MonoBehaviour
         if (Constants.hasCustomRealName)
         {
             Debug.Log("Show Sign");
-            ActivityMessage.INSTANCE.SendClickRequest("RealName", AndroidUtil.acitivity, (string str) => 
+            ActivityMessage.INSTANCE.SendClickRequest("RealName", AndroidUtil.activity, (string str) => 
             {
                 Debug.Log(str);
             }, (string str) =>
@@ -390,7 +390,7 @@ public class RealNameController : MonoBehaviour
         PlayerPrefs.SetString("RN_lastGameDate", lastGameDate.ToString());
         isAwakeCheckRemainTime = false;
         isFirstLessThan10Min = false;
-        isGreateThan90Show = false;
+        isGreaterThan90Show = false;
         oneDayPlayTime = 0;
     }
 
@@ -539,7 +539,7 @@ public class RealNameController : MonoBehaviour
             hasLoadConfig = true;
             return;
         }
-        WebTextRequest.Request(WebURLUtil.MAIN_SERVER + "q?k=lvldbmsg&para=_RealName_" + IabController.URLAddString(), LoadConfigSuccess, LodConfigFailed);
+        WebTextRequest.Request(WebURLUtil.MAIN_SERVER + "q?k=lvldbmsg&para=_RealName_" + IabController.URLAddString(), LoadConfigSuccess, LoadConfigFailed);
     }
 
     void LoadConfigSuccess(WebTextRequest req)
@@ -561,12 +561,12 @@ public class RealNameController : MonoBehaviour
         }
     }
 
-    void LodConfigFailed(WebTextRequest req)
+    void LoadConfigFailed(WebTextRequest req)
     {
         hasLoadConfig = true;
     }
 
-    void DealVerifing()
+    void DealVerifying()
     {
         if (!Profile.isUserLogin && Profile.isUserVerifying)
         {
@@ -577,7 +577,7 @@ public class RealNameController : MonoBehaviour
                    Debug.LogError(p.text);
                    JsonData json = JsonMapper.ToObject(p.text);
                    int errCode = (int)json["errcode"];
-                   string erorMsg = (string)json["errmsg"];
+                   string errorMsg = (string)json["errmsg"];
                    string ai = (string)json["ai"];
                    string pi = (string)json["pi"];
                    if (!string.IsNullOrEmpty(pi))
@@ -704,8 +704,8 @@ public class RealNameController : MonoBehaviour
             {
                 using (var tReader = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.Default))
                 {
-                    string result1 = tReader.ReadToEnd();
-                    Debug.LogError("result "+ result1);
+                    string result = tReader.ReadToEnd();
+                    Debug.LogError("result "+ result);
                 }
             }
         }
