@@ -769,62 +769,57 @@ public class NewPromotion
     {
         if (!Constants.isTutorial && (Time.realtimeSinceStartup - mainMenu_lastCheckTime > mainMenu_AdInterval))
         {
-	        bool flag = MonthCardController.INSTANCE.CanBuyMonthCard();
-            bool flag2 = false;
-            bool flag3 = false;
+	        bool canBuyMonthCard = MonthCardController.INSTANCE.CanBuyMonthCard();
+            bool hasPackage14 = false;
             List<PackageData> availablePackages = PackageDatas.GetAvailablePackages();
             foreach (PackageData packageData in availablePackages)
             {
                 if (packageData.packageIndex == 14)
                 {
-                    flag2 = true;
+                    hasPackage14 = true;
                 }
             }
-            flag3 = (PackageDatas.RandomTopPackage() > 0);
-            return flag || flag2 || flag3;
+            bool hasTopPackage = PackageDatas.RandomTopPackage() > 0;
+            return canBuyMonthCard || hasPackage14 || hasTopPackage;
         }
         return false;
     }
 
     private static void ShowLauchMainMenuSales()
     {
-        bool flag = MonthCardController.INSTANCE.CanBuyMonthCard();
-        bool flag2 = false;
-        bool flag3 = false;
-        int num = PackageDatas.RandomTopPackage();
+        bool canBuyMonthCard = MonthCardController.INSTANCE.CanBuyMonthCard();
+        bool hasPackage14 = false;
+        int topPackage = PackageDatas.RandomTopPackage();
         List<PackageData> availablePackages = PackageDatas.GetAvailablePackages();
         foreach (PackageData packageData in availablePackages)
         {
             if (packageData.packageIndex == 14)
             {
-                flag2 = true;
+                hasPackage14 = true;
             }
         }
-        flag3 = (num > 0);
-        if (flag)
+        if (canBuyMonthCard)
         {
             Menu.INSTANCE.mMenuMonthCard.Show();
         }
-        else if (flag2)
+        else if (hasPackage14)
         {
             Menu.INSTANCE.mWeaponMasterSales.packageIndex = 14;
             Menu.INSTANCE.mWeaponMasterSales.Show();
         } 
-        else if (flag3)
+        else if (topPackage > 0)
         {
-            Menu.INSTANCE.mWeaponMasterSales.packageIndex = num;
+            Menu.INSTANCE.mWeaponMasterSales.packageIndex = topPackage;
             Menu.INSTANCE.mWeaponMasterSales.Show();
         }
     }
 
     public static void ShowTopPackageSales()
     {
-        bool flag3 = false;
-        int num = PackageDatas.RandomTopPackage();
-        flag3 = (num > 0);
-        if (flag3)
+        int topPackage = PackageDatas.RandomTopPackage();
+        if (topPackage > 0)
         {
-            Menu.INSTANCE.mWeaponMasterSales.packageIndex = num;
+            Menu.INSTANCE.mWeaponMasterSales.packageIndex = topPackage;
             Menu.INSTANCE.mWeaponMasterSales.Show();
         }
 	}
@@ -841,24 +836,22 @@ public class NewPromotion
 
      private static void ShowWeaponPromotion()
     {
-        bool flag = false;
-        bool vipFlag = false;
-        int num = PackageDatas.RandomTopPackage();
-        vipFlag = (num > 0);
+        bool hasPackage15 = false;
+        int topPackage = PackageDatas.RandomTopPackage();
         List<PackageData> availablePackages = PackageDatas.GetAvailablePackages();
         foreach (PackageData packageData in availablePackages)
         {
             if (packageData.packageIndex == 15)
             {
-                flag = true;
+                hasPackage15 = true;
             }
         }
-        if (vipFlag)
+        if (topPackage > 0)
         {
-            Menu.INSTANCE.mWeaponMasterSales.packageIndex = num;
+            Menu.INSTANCE.mWeaponMasterSales.packageIndex = topPackage;
             Menu.INSTANCE.mWeaponMasterSales.Show();
         }
-        else if (flag)
+        else if (hasPackage15)
         {
             Menu.INSTANCE.mWeaponMasterSales.packageIndex = 15;
             Menu.INSTANCE.mWeaponMasterSales.Show();
@@ -874,16 +867,16 @@ public class NewPromotion
 
     public static void ShowWeaponMasterSales(Action endAct)
     {
-        bool flag = false;
+        bool hasPackage15 = false;
         List<PackageData> availablePackages = PackageDatas.GetAvailablePackages();
         foreach (PackageData packageData in availablePackages)
         {
             if (packageData.packageIndex == 15)
             {
-                flag = true;
+                hasPackage15 = true;
             }
         }
-        if (flag)
+        if (hasPackage15)
         {
             WeaponMasterSales.hideEndAction = endAct;
             Menu.INSTANCE.mWeaponMasterSales.packageIndex = 15;
@@ -900,16 +893,16 @@ public class NewPromotion
 
     public static void ShowM60PackageSales(Action endAct)
     {
-        bool flag = false;
+        bool hasPackage18 = false;
         List<PackageData> availablePackages = PackageDatas.GetAvailablePackages();
         foreach (PackageData packageData in availablePackages)
         {
             if (packageData.packageIndex == 18)
             {
-                flag = true;
+                hasPackage18 = true;
             }
         }
-        if (flag)
+        if (hasPackage18)
         {
             WeaponMasterSales.hideEndAction = endAct;
             Menu.INSTANCE.mWeaponMasterSales.packageIndex = 18;
@@ -930,11 +923,7 @@ public class NewPromotion
     {
         if (!Constants.isTutorial && (Time.realtimeSinceStartup - missionMenu_lastCheckTime > missionMenu_AdInterval))
         {
-	        bool flag3 = false;
-
-	        
-	        flag3 = PackageDatas.RandomTopPackage() > 0;
-	        return flag3;
+	        return PackageDatas.RandomTopPackage() > 0;
         }
 	    return false;
     }
