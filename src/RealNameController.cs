@@ -700,7 +700,7 @@ public class RealNameController : MonoBehaviour
                 stream.Write(postData, 0, postData.Length);
             }
             Debug.LogError("NewPost3");
-            using (var webResponse = (System.Net.HttpWebResponse)webRequest.GetResponse())
+            using (var webResponse = webRequest.GetResponse())
             {
                 using (var tReader = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.Default))
                 {
