@@ -235,7 +235,7 @@ public class RealNameController : MonoBehaviour
         int age = now.Year - Profile.bornYear;
         if (age < 18)
         {
-            if ((!isNightTimeChecked && now.Hour < 8 )|| now.Hour >= 22)
+            if (!isNightTimeChecked && (now.Hour < 8 || now.Hour >= 22))
             {
                 isNightTimeChecked = true;
                 Action<string> setConfirmAdv, setCancelAdv;
@@ -376,7 +376,7 @@ public class RealNameController : MonoBehaviour
     {
         if (TimeData.isTimeSet)
         {
-            if (TimeData.ApplicationNowTime.DayOfYear != lastGameDate.DayOfYear)
+            if (TimeData.ApplicationNowTime.Date != lastGameDate.Date)
             {
                 OnNewDay();
             }
@@ -391,6 +391,7 @@ public class RealNameController : MonoBehaviour
         isAwakeCheckRemainTime = false;
         isFirstLessThan10Min = false;
         isGreaterThan90Show = false;
+        isNightTimeChecked = false;
         oneDayPlayTime = 0;
     }
 
